@@ -254,7 +254,7 @@ namespace Vellalor.belsaTro.AutoUpdater.Dialogs
             }
           
             Rectangle boundsRect;
-            if (AppConfig.IsTabletMode == true && OnScreenKeyboard.OnScreenKeyboard.Visible == true && OnScreenKeyboard.OnScreenKeyboard.TryGetBounds(out boundsRect) == true)
+            if (AppConfig.IsTablet == true && OnScreenKeyboard.OnScreenKeyboard.Visible == true && OnScreenKeyboard.OnScreenKeyboard.TryGetBounds(out boundsRect) == true)
             {
                 Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;
                 // Anchored to the right edge of the primary working area with a 5 px margin; for a

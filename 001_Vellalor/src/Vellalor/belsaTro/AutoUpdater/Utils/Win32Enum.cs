@@ -77,6 +77,42 @@ namespace Vellalor.belsaTro.AutoUpdater.Utils
     }
 
     /// <summary>
+    /// The processor architecture of SYSTEM_INFO.
+    /// </summary>
+    public enum PROCESSOR_ARCHITECTURE : ushort
+    {
+        INTEL = 0,
+        ARM = 5,
+        IA64 = 6,
+        AMD64 = 9,
+        ARM64 = 12,
+        UNKNOWN = 0xFFFF
+    }
+
+    /// <summary>
+    /// The processor type of SYSTEM_INFO.
+    /// </summary>
+    public enum PROCESSOR : int
+    {
+        INTEL_386 = 386,
+        INTEL_486 = 486,
+        INTEL_PENTIUM = 586,
+        INTEL_IA64 = 2200,
+        AMD_X8664 = 8664
+    }
+
+    /// <summary>
+    /// RECT structure decl, filled by GetWindowRect.
+    /// </summary>
+    public struct RECT
+    {
+        public int Left;
+        public int Top;
+        public int Right;
+        public int Bottom;
+    }
+
+    /// <summary>
     /// The product type flags, used for OSVERSIONINFOEX.
     /// </summary>
     [Flags]
