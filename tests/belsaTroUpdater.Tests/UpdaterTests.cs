@@ -102,5 +102,79 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
                 System.Threading.Thread.Sleep(100);
             Assert.Equal("one two", File.ReadAllText(started));
         }
+
+        [Fact]
+        public void WithoutUrl_NoUpdateIsPendingAndNothingIsDownloaded()
+        {
+            var appDir = FreshFolder("idle");
+            FreshFolder("Downloads");
+            WriteIni("", appDir);
+
+            RunProgram();
+
+            Assert.EndsWith("No update is pending.", TodaysLog().TrimEnd());
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(BaseDir, "work", "Downloads")));
+        }
+
+        [Fact]
+        public void WithoutIni_TheRunEndsWithTheErrorLogged()
+        {
+            File.Delete(IniPath);
+
+            RunProgram();
+
+            Assert.Contains("EXCEPTION : Unable to start", TodaysLog().Split('\n').Last(x => x.Length > 0));
+        }
+
+        [Fact]
+        public void UpdateNow_WhileTheApplicationRuns_ListsItAndWarnsInsteadOfClosing()
+        {
+            Common.ApplicationName = "belsaTro";
+            var configuration = new UpdateConfiguration();
+            configuration.AutoCloseApplication.ProcessNames = new[] { Process.GetCurrentProcess().ProcessName.ToUpperInvariant() };
+            using (var dialog = new UpdateDialog("belsaTro", configuration))
+            using (var closeWarning = new Timer { Interval = 200 })
+            {
+                string warning = null;
+                closeWarning.Tick += (sender, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => !(x is UpdateDialog));
+                    if (box == null) return;
+                    warning = box.Text;
+                    box.Close();
+                };
+                dialog.Show();
+                closeWarning.Start();
+                Field<Button>(dialog, "UpdateNowButton").PerformClick();
+
+                Assert.Equal("Update Available", warning);
+                Assert.Equal(Process.GetCurrentProcess().ProcessName, Field<ListView>(dialog, "ProcessNamesListView").Items.Cast<ListViewItem>().Single().Text, true);
+                Assert.True(Field<Panel>(dialog, "FilesInUseContainer").Visible);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+                Assert.True(dialog.Visible);
+            }
+        }
+
+        [Fact]
+        public void Postpone_HidesTheDialogForTheChosenDuration()
+        {
+            Common.ApplicationName = "belsaTro";
+            var configuration = new UpdateConfiguration();
+            configuration.AutoCloseApplication.ProcessNames = new string[0];
+            using (var dialog = new UpdateDialog("belsaTro", configuration))
+            {
+                dialog.Show();
+                dialog.Activate();
+                Application.DoEvents();
+                Field<ComboBox>(dialog, "PostponeDurationComoBox").SelectedIndex = 1;
+                Field<Button>(dialog, "btnPostpone").PerformClick();
+
+                Assert.False(dialog.Visible);
+                var timer = Field<Timer>(dialog, "PostponeTimer");
+                Assert.True(timer.Enabled);
+                Assert.Equal((int)TimeSpan.FromHours(1).TotalMilliseconds, timer.Interval);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+            }
+        }
     }
 }
