@@ -6,13 +6,10 @@ namespace Vellalor.belsaTro
     using Vellalor.belsaTro.Controllers;
     using Vellalor.belsaTro.Controls;
     using Vellalor.belsaTro.Controls.Metro;
-    using Vellalor.belsaTro.Controls.Metro.Controls;
     using Vellalor.belsaTro.Controls.Mvc;
     using Vellalor.belsaTro.Controls.Mvc.App.Controllers;
-    using Vellalor.belsaTro.Controls.Mvc.Controllers;
     using Vellalor.belsaTro.Data;
     using Vellalor.belsaTro.Utilities;
-    using Vellalor.belsaTro.Utilities.Mvc;
     using Vellalor.belsaTro.Utilities.Net;
 
     /// <summary>

@@ -11,9 +11,7 @@ namespace Vellalor.belsaTro.Controllers
     using Vellalor.belsaTro.Data.DataObjects;
     using Vellalor.belsaTro.Utilities;
     using Vellalor.belsaTro.Utilities.Annotations;
-    using Vellalor.belsaTro.Utilities.Data;
     using Vellalor.belsaTro.Utilities.Events;
-    using Vellalor.belsaTro.Utilities.Mvc;
     using Vellalor.belsaTro.Utilities.Net;
     using Vellalor.belsaTro.Utilities.Threading;
     using Vellalor.belsaTro.Utilities.Versioning;

@@ -1,9 +1,6 @@
-using Vellalor.belsaTro.Controls.Mvc.App;
 using Vellalor.belsaTro.Data;
-using Vellalor.belsaTro.Data.DataFramework;
 using Vellalor.belsaTro.Modules.App;
 using Vellalor.belsaTro.Modules.ModuleSessions.Controllers;
-using Vellalor.belsaTro.Modules.ModuleSessions.Views;
 using Vellalor.belsaTro.Utilities;
 using Vellalor.belsaTro.Utilities.Providers;
 using Vellalor.belsaTro.Utilities.Threading;

@@ -1,0 +1,16 @@
+using System;
+
+namespace Vellalor.belsaTro.Utilities.Events
+{
+    public class ValueChangedEventArgs<T> : EventArgs
+    {
+        public ValueChangedEventArgs(T oldValue, T newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public T OldValue { get; }
+        public T NewValue { get; }
+    }
+}
