@@ -65,6 +65,7 @@ namespace Vellalor.belsaTro.Stubs
         {
             var request = context.Request;
             var response = context.Response;
+            response.KeepAlive = false;
             var path = request.Url.AbsolutePath.Trim('/');
             Console.WriteLine("{0} /{1}", request.HttpMethod, path);
             try
