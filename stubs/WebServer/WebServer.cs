@@ -65,7 +65,6 @@ namespace Vellalor.belsaTro.Stubs
         {
             var request = context.Request;
             var response = context.Response;
-            response.KeepAlive = false;
             var path = request.Url.AbsolutePath.Trim('/');
             Console.WriteLine("{0} /{1}", request.HttpMethod, path);
             try
@@ -138,20 +137,22 @@ namespace Vellalor.belsaTro.Stubs
         private SyncedFileCollection Store(Device device, SyncedFileCollection files)
         {
             var answer = new SyncedFileCollection();
+            var stored = 0;
             foreach (var file in files)
             {
                 var folder = Path.Combine(_DataPath, "Files", device.Id.ToString(), file.TargetPath ?? string.Empty);
-                var stored = new FileInfo(Path.Combine(folder, file.Name));
-                if (!stored.Exists || stored.Length != file.Size)
+                var target = new FileInfo(Path.Combine(folder, file.Name));
+                if (!target.Exists || target.Length != file.Size)
                 {
                     Directory.CreateDirectory(folder);
-                    File.WriteAllBytes(stored.FullName, file.Content);
+                    File.WriteAllBytes(target.FullName, file.Content);
                     file.Path = folder;
+                    stored++;
                 }
                 file.Content = null;
                 answer.Add(file);
             }
-            Console.WriteLine("Device {0} sent {1} files.", device.Id, files.Count);
+            Console.WriteLine("Device {0} sent {1} files: {2} stored, {3} already held.", device.Id, files.Count, stored, files.Count - stored);
             return answer;
         }
 
