@@ -63,6 +63,16 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
             Application.Idle += onIdle;
         }
 
+        /// <summary>
+        /// Compiles a program whose Main(string[] a) runs the statement.
+        /// </summary>
+        private static void Compile(string exe, string statement)
+        {
+            var compiled = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateExecutable = true, OutputAssembly = exe },
+                "class P { static void Main(string[] a) { " + statement + " } }");
+            Assert.False(compiled.Errors.HasErrors);
+        }
+
         private static T Field<T>(UpdateDialog dialog, string name)
         {
             return (T)typeof(UpdateDialog).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
@@ -81,10 +91,7 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
 
             var content = Directory.CreateDirectory(Path.Combine(root, "package")).FullName;
             File.WriteAllText(Path.Combine(content, "new.dll"), "new");
-            var compiled = new CSharpCodeProvider().CompileAssemblyFromSource(
-                new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(content, "Started.exe") },
-                "class P { static void Main(string[] a) { System.IO.File.WriteAllText(\"started.txt\", string.Join(\" \", a)); } }");
-            Assert.False(compiled.Errors.HasErrors);
+            Compile(Path.Combine(content, "Started.exe"), "System.IO.File.WriteAllText(\"started.txt\", string.Join(\" \", a));");
             var package = Path.Combine(root, "Day0.zip");
             ZipFile.CreateFromDirectory(content, package);
             WriteIni(new Uri(package).AbsoluteUri, appDir);
@@ -129,10 +136,13 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
         [Fact]
         public void UpdateNow_WhileTheApplicationRuns_ListsItAndWarnsInsteadOfClosing()
         {
-            Common.ApplicationName = "belsaTro";
+            var exe = Path.Combine(FreshFolder("running"), "Running.exe");
+            Compile(exe, "System.Threading.Thread.Sleep(60000);");
+            Common.ApplicationName = "Running";
             var configuration = new UpdateConfiguration();
-            configuration.AutoCloseApplication.ProcessNames = new[] { Process.GetCurrentProcess().ProcessName.ToUpperInvariant() };
-            using (var dialog = new UpdateDialog("belsaTro", configuration))
+            configuration.AutoCloseApplication.ProcessNames = new[] { "RUNNING" };
+            using (var running = Process.Start(new ProcessStartInfo(exe) { UseShellExecute = false }))
+            using (var dialog = new UpdateDialog("Running", configuration))
             using (var closeWarning = new Timer { Interval = 200 })
             {
                 string warning = null;
@@ -148,7 +158,8 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
                 Field<Button>(dialog, "UpdateNowButton").PerformClick();
 
                 Assert.Equal("Update Available", warning);
-                Assert.Equal(Process.GetCurrentProcess().ProcessName, Field<ListView>(dialog, "ProcessNamesListView").Items.Cast<ListViewItem>().Single().Text, true);
+                running.Kill();
+                Assert.Equal("RUNNING", Field<ListView>(dialog, "ProcessNamesListView").Items.Cast<ListViewItem>().Single().Text);
                 Assert.True(Field<Panel>(dialog, "FilesInUseContainer").Visible);
                 Assert.Equal(DialogResult.None, dialog.DialogResult);
                 Assert.True(dialog.Visible);

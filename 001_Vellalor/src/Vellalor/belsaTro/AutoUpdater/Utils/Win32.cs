@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 
 namespace Vellalor.belsaTro.AutoUpdater.Utils
@@ -10,11 +12,25 @@ namespace Vellalor.belsaTro.AutoUpdater.Utils
     internal static class Win32
     {
         /// <summary>
-        /// Gets the names of the running processes.
+        /// Gets the names of the running processes. Under Mono, a program started as "mono name.exe"
+        /// is named after its host, so its exe's name is given too.
         /// </summary>
         public static IEnumerable<string> RunningProcessNames
         {
-            get { return Process.GetProcesses().Select(x => x.ProcessName); }
+            get
+            {
+                foreach (var process in Process.GetProcesses())
+                {
+                    yield return process.ProcessName;
+                    var commandLine = Path.Combine("/proc", process.Id.ToString(), "cmdline");
+                    if (process.ProcessName.StartsWith("mono") && File.Exists(commandLine))
+                    {
+                        var exe = File.ReadAllText(commandLine).Split('\0').Skip(1).FirstOrDefault(x => x.EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
+                        if (exe != null)
+                            yield return Path.GetFileNameWithoutExtension(exe);
+                    }
+                }
+            }
         }
     }
 
