@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 
@@ -7,20 +6,12 @@ namespace Vellalor.belsaTro.Utilities
 {
     public static class ExceptionHandler
     {
-        private static readonly object _Lock = new object();
-
         /// <summary>
         /// Writes the exception to the day's exception log, Log&lt;yyyyMMdd&gt;.exception.txt, and shows its message.
         /// </summary>
         public static void Handle(Exception exception)
         {
-            var now = DateTime.Now;
-            lock (_Lock)
-            {
-                Directory.CreateDirectory(AppConfig.LogPath);
-                File.AppendAllText(Path.Combine(AppConfig.LogPath, string.Format("Log{0:yyyyMMdd}.exception.txt", now)),
-                    string.Format("{0:yyyy-MM-dd HH:mm:ss.fff} {1}{2}", now, exception, Environment.NewLine));
-            }
+            Log.Append(".exception", exception.ToString());
             MessageHandler.Show(exception.Message);
         }
 
