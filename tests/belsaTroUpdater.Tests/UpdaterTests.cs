@@ -141,9 +141,11 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
             Common.ApplicationName = "Running";
             var configuration = new UpdateConfiguration();
             configuration.AutoCloseApplication.ProcessNames = new[] { "RUNNING" };
+            // Programs start and end around the check, as on any desktop, for a minute at most.
+            using (var churn = Process.Start(new ProcessStartInfo("/bin/sh", "-c 'end=$(($(date +%s) + 60)); while [ $(date +%s) -lt $end ]; do /bin/true; done'") { UseShellExecute = false }))
             using (var running = Process.Start(new ProcessStartInfo(exe) { UseShellExecute = false }))
             using (var dialog = new UpdateDialog("Running", configuration))
-            using (var closeWarning = new Timer { Interval = 200 })
+            using (var closeWarning = new Timer { Interval = 100 })
             {
                 string warning = null;
                 closeWarning.Tick += (sender, e) =>
@@ -155,9 +157,13 @@ namespace Vellalor.belsaTro.AutoUpdater.Tests
                 };
                 dialog.Show();
                 closeWarning.Start();
-                Field<Button>(dialog, "UpdateNowButton").PerformClick();
-
-                Assert.Equal("Update Available", warning);
+                for (var i = 0; i < 15; i++)
+                {
+                    warning = null;
+                    Field<Button>(dialog, "UpdateNowButton").PerformClick();
+                    Assert.Equal("Update Available", warning);
+                }
+                churn.Kill();
                 running.Kill();
                 Assert.Equal("RUNNING", Field<ListView>(dialog, "ProcessNamesListView").Items.Cast<ListViewItem>().Single().Text);
                 Assert.True(Field<Panel>(dialog, "FilesInUseContainer").Visible);

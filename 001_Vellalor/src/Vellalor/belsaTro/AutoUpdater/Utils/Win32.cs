@@ -13,7 +13,8 @@ namespace Vellalor.belsaTro.AutoUpdater.Utils
     {
         /// <summary>
         /// Gets the names of the running processes. Under Mono, a program started as "mono name.exe"
-        /// is named after its host, so its exe's name is given too.
+        /// is named after its host, so its exe's name is given too. A process that ends while its
+        /// names are read is left out.
         /// </summary>
         public static IEnumerable<string> RunningProcessNames
         {
@@ -21,14 +22,22 @@ namespace Vellalor.belsaTro.AutoUpdater.Utils
             {
                 foreach (var process in Process.GetProcesses())
                 {
-                    yield return process.ProcessName;
-                    var commandLine = Path.Combine("/proc", process.Id.ToString(), "cmdline");
-                    if (process.ProcessName.StartsWith("mono") && File.Exists(commandLine))
+                    string name, exe = null;
+                    try
                     {
-                        var exe = File.ReadAllText(commandLine).Split('\0').Skip(1).FirstOrDefault(x => x.EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
-                        if (exe != null)
-                            yield return Path.GetFileNameWithoutExtension(exe);
+                        name = process.ProcessName;
+                        var commandLine = Path.Combine("/proc", process.Id.ToString(), "cmdline");
+                        if (name.StartsWith("mono") && File.Exists(commandLine))
+                            exe = File.ReadAllText(commandLine).Split('\0').Skip(1).FirstOrDefault(x => x.EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
                     }
+                    catch (Exception e) when (e is InvalidOperationException || e is IOException)
+                    {
+                        // The process ended while its names were read: it no longer runs.
+                        continue;
+                    }
+                    yield return name;
+                    if (exe != null)
+                        yield return Path.GetFileNameWithoutExtension(exe);
                 }
             }
         }
