@@ -448,6 +448,11 @@ namespace Vellalor.belsaTro.Controllers
         /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing)
         {
+            // A sync that still waits on a connection stops listening, so that the shared monitor
+            // neither keeps it alive nor restarts its disposed timer on reconnect.
+            if (Interlocked.CompareExchange(ref _WaitingOnConnectionState, 0, 1) == 1)
+                NetworkMonitor.Default.ConnectionStateChanged -= OnNetworkConnectionStateChanged;
+
             // Takes the timer out atomically and disposes it, so a second Dispose sees null. The
             // using block does nothing when the value is null.
             using (Interlocked.Exchange(ref _LazyFilePushTimer, null))
