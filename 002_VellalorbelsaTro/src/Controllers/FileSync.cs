@@ -319,7 +319,7 @@ namespace Vellalor.belsaTro.Controllers
         /// <returns><see langword="true" /> if the file was deleted, else <see langword="false" /></returns>
         private bool TryDelete(SyncedFile syncedFile)
         {
-            bool errorDeleting;
+            bool deleted;
             FileInfo fileInfo = null;
             try
             {
@@ -328,17 +328,17 @@ namespace Vellalor.belsaTro.Controllers
                 // Returns true after a successful delete and false after a handled error. Callers
                 // ignore the result.
                 Log.Add(syncedFile.Name + " cleaned by FileSync.", LogMessageType.Information);
-                errorDeleting = true;
+                deleted = true;
             }
             catch (Exception x)
             {
                 // If the FileInfo could not be built, the message falls back to the bare name.
                 string filePath = fileInfo != null ? fileInfo.FullName : syncedFile.Name;
                 ExceptionHandler.Handle(new IOException(string.Format("Unable to remove file '{0}'.", filePath), x));
-                errorDeleting = false;
+                deleted = false;
             }
 
-            return errorDeleting;
+            return deleted;
         }
 
         /// <summary>
